@@ -1,0 +1,9 @@
+namespace QuareFen.Services
+{
+    /// <summary>
+    /// Names a service for IServiceOperationExecutor; nothing reads a member of it yet.
+    /// </summary>
+    public sealed class ServiceDescriptor
+    {
+    }
+}
