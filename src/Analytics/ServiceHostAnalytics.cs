@@ -61,10 +61,10 @@ namespace QuareFen.Services.Analytics
 
             EventRequest request = new EventRequest.Builder()
                 .SetClientId(clientId)
-                .AddUserProperty("language", System.Globalization.CultureInfo.CurrentUICulture.Name.ToLowerInvariant())
+                .AddUserProperty("language", CultureInfo.CurrentUICulture.Name.ToLowerInvariant())
                 .AddUserProperty("os", "Windows")
-                .AddUserProperty("os_version", System.Environment.OSVersion.Version.ToString())
-                .AddUserProperty("os_system_type", System.Environment.Is64BitOperatingSystem ? "64-bit" : "32-bit")
+                .AddUserProperty("os_version", Environment.OSVersion.Version.ToString())
+                .AddUserProperty("os_system_type", Environment.Is64BitOperatingSystem ? "64-bit" : "32-bit")
                 .AddEvent(evnt)
                 .Build();
 
