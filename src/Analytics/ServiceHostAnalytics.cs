@@ -50,12 +50,12 @@ namespace QuareFen.Services.Analytics
 
             // The installer id is optional; a blank or whitespace value is sent as null, and a
             // padded one is trimmed.
-            installDataRegistries.TryReadInstallerId(out string iid);
+            installDataRegistries.TryReadInstallerId(out string installerId);
             Event evnt = eventBuilder
                 .SetParameter("application_id", settings.ApplicationId)
                 .SetParameter("app_version", ApplicationVersion.GetCurrentApplicationVersion().ToString())
                 .SetParameter("deployment_type", deploymentContext.DeploymentType.ToString())
-                .SetParameter("iid", string.IsNullOrWhiteSpace(iid) ? null : iid.Trim())
+                .SetParameter("iid", string.IsNullOrWhiteSpace(installerId) ? null : installerId.Trim())
                 .SetParameter("device_id", MsDeviceId.GetDeviceId())
                 .Build();
 
